@@ -214,6 +214,8 @@ public class S05_TabManager : MonoBehaviour {
 		
 		deactivate_tab.transform.parent = Tab_Table.transform;
 		deactivate_tab = event_obj;
+		current_selected = event_obj.name;
+		Update_Status();
 	}
 
 	public void Update_Status(){
