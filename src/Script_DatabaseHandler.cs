@@ -3,6 +3,7 @@ using System.Collections;
 
 public class Script_DatabaseHandler : MonoBehaviour {
     public static string tempText;
+    public static string serverURL = "https://www.publisher.example/apps/MonsterChaosServer/Database/MonsterChaosEvent.php";
 
     /// <summary>
     /// Posts masterCommand to the event server and leaves the reply, or "Error", in the static
@@ -14,7 +15,7 @@ public class Script_DatabaseHandler : MonoBehaviour {
         WWWForm form = new WWWForm();
         form.AddField("masterCommand", masterCommand);
 
-        WWW request = new WWW("https://www.publisher.example/apps/MonsterChaosServer/Database/MonsterChaosEvent.php", form);
+        WWW request = new WWW(serverURL, form);
         yield return request;
 
         if (request.error != null)
