@@ -38,16 +38,16 @@ public static class Player
 			case "track":
 				int space = name.LastIndexOf(' ');
 				TrackableBehaviour target = Find(name.Substring(0, Math.Max(space, 0)))?.GetComponent<TrackableBehaviour>();
-				Engine.Call(() => target.SetStatus(name.EndsWith(" found") ? TrackableBehaviour.Status.TRACKED : TrackableBehaviour.Status.NOT_FOUND));
+				if (target != null) Engine.Call(() => target.SetStatus(name.EndsWith(" found") ? TrackableBehaviour.Status.TRACKED : TrackableBehaviour.Status.NOT_FOUND));
 				break;
 			case "press":
 			case "release":
 				VirtualButtonAbstractBehaviour button = Find(name)?.GetComponent<VirtualButtonAbstractBehaviour>();
-				Engine.Call(() => button.Press(words[0] == "press"));
+				if (button != null) Engine.Call(() => button.Press(words[0] == "press"));
 				break;
 			case "pause":
 			case "resume": Engine.Broadcast("OnApplicationPause", words[0] == "pause"); break;
-			case "wait": Engine.Run(float.Parse(name, CultureInfo.InvariantCulture)); return;
+			case "wait": Engine.Wait(float.Parse(name, CultureInfo.InvariantCulture)); return;
 			case "show": Show(name); return;
 			case "": return;
 			default: Engine.Print("Unknown command: " + line); return;
@@ -86,10 +86,11 @@ public static class Player
 		foreach (Component c in g.GetComponents<Component>().Where(c => !(c is Transform)))
 		{
 			Type type = c.GetType();
-			var state = type.GetFields(BindingFlags.Public | BindingFlags.Instance).Select(f => (f.Name, f.GetValue(c)))
+			var state = type.GetFields(BindingFlags.Public | BindingFlags.Instance)
+				.Where(f => !typeof(Delegate).IsAssignableFrom(f.FieldType)).Select(f => (f.Name, f.GetValue(c)))
 				.Concat(type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
 					.Where(p => p.DeclaringType.IsSubclassOf(typeof(Behaviour))).Select(p => (p.Name, p.GetValue(c))))
-				.Where(s => !(s.Item2 is IEnumerable || s.Item2 is Delegate) || s.Item2 is string)
+				.Where(s => !(s.Item2 is IEnumerable) || s.Item2 is string)
 				.Select(s => s.Name + " " + Format(s.Item2));
 			Engine.Print($"  {type.Name}: {string.Join(", ", state)}");
 		}

@@ -53,14 +53,14 @@ public class NetworkTests : SceneTest
 	}
 
 	[Fact]
-	public void InternetCheckIsTrueOnlyForA2xxPageMarkedInItsFirst80Characters()
+	public async Task InternetCheckIsTrueOnlyForA2xxPageMarkedInItsFirst80Characters()
 	{
 		IWebProxy saved = WebRequest.DefaultWebProxy;
 		try
 		{
 			(int port, Task<string> request) = Serve(200, Page);
 			Assert.True(Check(port));
-			Assert.StartsWith("GET http://", request.Result);
+			Assert.StartsWith("GET http://", await request);
 			Assert.False(Check(Serve(200, "<!doctype html><html lang=\"en\"><head><title>a page of more than eighty characters</title></head> schema.org/WebPage").Item1));
 			Assert.False(Check(Serve(503, Page).Item1));
 			Assert.False(Check(FreePort()));
@@ -85,13 +85,14 @@ public class NetworkTests : SceneTest
 	}
 
 	[Fact]
-	public void EventServerReplyReachesTempTextAndAFailureGivesError()
+	public async Task EventServerReplyReachesTempTextAndAFailureGivesError()
 	{
 		Open("Scene02Menu");
 		(int port, Task<string> request) = Serve(200, "halloween on");
 		Assert.Equal("halloween on", Post(port, 7));
-		Assert.StartsWith("POST /", request.Result);
-		Assert.EndsWith("\r\n\r\nmasterCommand=7", request.Result);
+		string sent = await request;
+		Assert.StartsWith("POST /", sent);
+		Assert.EndsWith("\r\n\r\nmasterCommand=7", sent);
 		Assert.Equal("Error", Post(Serve(500, "down").Item1, 1));
 		Assert.Equal("Error", Post(FreePort(), 1));
 	}
