@@ -41,7 +41,7 @@ namespace UnityEngine
 		}
 
 		public static Object FindObjectOfType(Type type) =>
-			Engine.objects.SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
+			Engine.Components().FirstOrDefault(type.IsInstanceOfType);
 	}
 
 	public class GameObject : Object

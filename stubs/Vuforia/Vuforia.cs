@@ -25,7 +25,7 @@ namespace Vuforia
 			if (started) return;
 			started = true;
 			startedCallbacks.ForEach(c => c());
-			foreach (TrackableBehaviour t in Engine.objects.SelectMany(g => g.components).OfType<TrackableBehaviour>().ToArray())
+			foreach (TrackableBehaviour t in Engine.Components().OfType<TrackableBehaviour>())
 				t.SetStatus(TrackableBehaviour.Status.NOT_FOUND);
 		}
 
