@@ -5,11 +5,12 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts as a fresh install would: nothing stored, and a store not yet set up.</summary>
+/// <summary>Each test starts as a fresh install would: game time at 0, nothing stored, and a store not yet set up.</summary>
 public abstract class SceneTest
 {
 	protected SceneTest()
 	{
+		Engine.frame = 0;
 		PlayerPrefs.DeleteAll();
 		UnityPurchasing.paying = false;
 		foreach (string field in new[] { "m_StoreController", "m_StoreExtensionProvider" })
