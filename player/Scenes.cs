@@ -40,9 +40,11 @@ public static class Scenes
 		return camera;
 	}
 
-	static GameObject Button(string name, params Action[] clicks)
+	static GameObject Button(string name, params Action[] clicks) => Button(Obj(name), clicks);
+
+	/// <summary>Lets g take taps: a collider, and a trigger that runs the clicks.</summary>
+	static GameObject Button(GameObject g, params Action[] clicks)
 	{
-		GameObject g = Obj(name);
 		g.AddComponent<BoxCollider>();
 		g.AddComponent<UIEventTrigger>().onClick.AddRange(clicks);
 		return g;
@@ -233,9 +235,7 @@ public static class Scenes
 
 	static GameObject Tab(string name, string label, GameObject parent, S05_TabManager tabs)
 	{
-		GameObject tab = Obj(name, parent);
-		tab.AddComponent<BoxCollider>();
-		tab.AddComponent<UIEventTrigger>().onClick.Add(tabs.selected);
+		GameObject tab = Button(Obj(name, parent), tabs.selected);
 		Obj("Sprite", tab).AddComponent<UISprite>().spriteName = "volumn on_btn";
 		Obj("Label", tab).AddComponent<UILabel>().text = label;
 		return tab;
@@ -245,8 +245,7 @@ public static class Scenes
 	{
 		GameObject card = Obj(name, table);
 		card.AddComponent<UITexture>();
-		card.AddComponent<BoxCollider>();
-		card.AddComponent<UIEventTrigger>().onClick.Add(iap.selected_card);
+		Button(card, iap.selected_card);
 		card.AddComponent<UIDragScrollView>().scrollView = table.GetComponentInParent<UIScrollView>();
 	}
 }
