@@ -14,7 +14,7 @@ public class ScanTests : SceneTest
 		Assert.Equal(TrackableBehaviour.Status.NOT_FOUND, Get<TrackableBehaviour>("ImageTarget_02").CurrentStatus);
 		Assert.False(Get<Renderer>("Monster_01").enabled);
 		Assert.Equal((0, false, null), (Scan.num_captured, Scan._captured, Scan.current_captured));
-		Run("track ImageTarget_01 found");
+		Run("track ImageTarget_01 found", "track ImageTarget_01 found");
 		Assert.True(Get<Renderer>("Monster_01").enabled && Get<Collider>("Monster_01").enabled);
 		Assert.Equal((1, true, "ImageTarget_01"), (Scan.num_captured, Scan._captured, Scan.current_captured.name));
 		Run("track ImageTarget_01 lost");

@@ -58,16 +58,15 @@ namespace Vuforia
                 newStatus == TrackableBehaviour.Status.EXTENDED_TRACKED)
             {
                 OnTrackingFound();
-                // Every found status counts, so DETECTED followed by TRACKED adds 2. Repeated lost
-                // statuses keep subtracting; the value has no lower bound.
-                num_scan++;
+                // A target counts once while found, however many found statuses arrive.
+                num_scan = 1;
 
                 captured = true;
             }
             else
             {
                 OnTrackingLost();
-                num_scan--;
+                num_scan = 0;
 
                 captured = false;
                 
