@@ -197,9 +197,12 @@ public class S05_TabManager : MonoBehaviour {
 	public void event_tab(){
 		GameObject event_obj = GameObject.Find ("Tab 53");
 
-        // The previously active tab always takes the last slot here, whichever slot the event tab
-        // held.
-        tab_list[tab_list.Count - 1] = deactivate_tab;
+        // The previously active tab takes the event tab's slot.
+        for (int i = 0; i < tab_list.Count; i++) {
+			if (tab_list [i] == event_obj) {
+				tab_list [i] = deactivate_tab;
+			}
+		}
 
         tab_list = tab_list.OrderBy (tile=>tile.name).ToList (); //reorder list
 

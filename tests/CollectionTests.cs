@@ -56,6 +56,7 @@ public class CollectionTests : SceneTest
 		Assert.Equal("EVENT", Label("Active_Tab"));
 		Run("tap Tab 1", "tap Button_Event");
 		Assert.Equal(("EVENT", "Tab_Hide"), (Label("Active_Tab"), GameObject.Find("Tab 53").transform.parent.name));
+		Assert.Equal((GameObject.Find("Tab_Hide").transform.position, "Tab 9"), (GameObject.Find("Tab 53").transform.position, Tabs.tab_list.Last().name));
 		PlayerPrefs.SetInt("V1_CollectionE02", 1);
 		Run("wait 0.04");
 		Assert.Equal(1f, Alphas("E02")[0]);
