@@ -147,7 +147,6 @@ public class S05_TabManager : MonoBehaviour {
 	public void selected(){
 		GameObject selected_obj = UIEventTrigger.current.gameObject;
         string selected_lbl = selected_obj.GetComponentInChildren<UILabel>().text;
-        string active_lbl = activate_tab.GetComponentInChildren<UILabel>().text;
 
 		current_selected = selected_obj.name;	
 
@@ -162,7 +161,6 @@ public class S05_TabManager : MonoBehaviour {
 		
 			tab_list = tab_list.OrderBy (tile=>tile.name).ToList (); //reorder list
 
-		Vector3 selected_pos = selected_obj.transform.position;
 		selected_obj.transform.parent = hide_tab.transform;
 		selected_obj.transform.localPosition = Vector3.zero;
 		
@@ -206,7 +204,6 @@ public class S05_TabManager : MonoBehaviour {
 
         tab_list = tab_list.OrderBy (tile=>tile.name).ToList (); //reorder list
 
-		Vector3 selected_pos = event_obj.transform.position;
 		event_obj.transform.parent = hide_tab.transform;
 		event_obj.transform.localPosition = Vector3.zero;
 		activate_tab.GetComponentInChildren<UILabel>().text = "EVENT";
