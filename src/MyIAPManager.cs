@@ -222,6 +222,8 @@ public class MyIAPManager : MonoBehaviour, IStoreListener
 			{
 				InitializePurchasing();
 			}
+			string[] btnStrings = new string[1];
+			btnStrings[0] = "OK";
 			// ... report the fact Purchasing has not succeeded initializing yet. Consider waiting longer or 
 			// retrying initialization.
 			Debug.Log("BuyProductID FAIL. Not initialized.");
@@ -240,6 +242,9 @@ public class MyIAPManager : MonoBehaviour, IStoreListener
 	// Apple currently requires explicit purchase restoration for IAP, conditionally displaying a password prompt.
 	public void RestorePurchases()
 	{
+		string[] btnStrings = new string[1];
+		btnStrings[0] = "OK";
+
 		// If Purchasing has not yet been set up ...
 		if (!IsInitialized())
 		{
